@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// OnEnable has an empty body.
+/// </summary>
+public class PlayGamesObject : MonoBehaviour {
+	void OnEnable(){
+	}
+}

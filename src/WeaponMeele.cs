@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class WeaponMeele : Weapon {
+    [Space]
+    public LayerMask mask;
+
+	[Header("Animation")]
+    public string fireTriggerName = "fire"; 
+
+    private Animator animator;
+
+	protected override void Awake() {
+        base.Awake();
+
+        animator = GetComponentInChildren<Animator>();
+	}
+
+    protected override void OnFire() {
+        // Resetting first keeps a stale queued trigger from replaying the animation twice.
+        animator.ResetTrigger(fireTriggerName);
+        animator.SetTrigger(fireTriggerName);
+    }
+
+    protected override bool OnHit() {
+        var hit = false;
+
+        // RaycastAll results are unordered, so the first Hittable found is not necessarily the
+        // nearest.
+        foreach (RaycastHit hitInfo in Physics.RaycastAll(
+                transform.position,
+                transform.forward, 
+                range,
+                mask
+        )) { 
+            // Any collider in range counts as a hit for the sound, even one with no Hittable.
+            hit = true;
+
+            var ie = hitInfo.collider.GetComponent<Hittable>();
+            if (ie != null) {
+                ie.Hit(this, gameObject);
+                return hit;
+            }
+        }
+
+        return hit;
+    }
+}
