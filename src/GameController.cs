@@ -1,5 +1,5 @@
 using UnityEngine;
-using CarManager;
+using static CarManager;
 using RALNEDEX;
 using UnityEngine.SceneManagement;
 

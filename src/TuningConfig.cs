@@ -96,3 +96,33 @@ public class SuspensionConfig : BaseConfig
 public class NumberConfig : BaseConfig
 {
 }
+
+[System.Serializable]
+public class BaseConfig
+{
+}
+
+[System.Serializable]
+public class PrefabConfig : BaseConfig
+{
+}
+
+[System.Serializable]
+public class ChasisColorConfig : ColorConfig
+{
+}
+
+[System.Serializable]
+public class BrakesConfig : BaseConfig
+{
+}
+
+[System.Serializable]
+public class NitroConfig : BaseConfig
+{
+}
+
+[System.Serializable]
+public class DoorsConfig : BaseConfig
+{
+}

@@ -1,0 +1,9 @@
+using UnityEngine;
+
+/// <summary>
+/// Tells which CarState a car model was made from.
+/// </summary>
+public class CarStateHolder : MonoBehaviour
+{
+    public CarState state;
+}

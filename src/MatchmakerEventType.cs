@@ -1,0 +1,8 @@
+public enum MatchmakerEventType
+{
+    CONNECTED,
+    ROOM_JOINED,
+    PLAYER_CONNECTED,
+    CONNECTION_LOST,
+    DISCONNECTED
+}

@@ -1,0 +1,9 @@
+namespace RALNEDEX
+{
+    public enum AdShowingType
+    {
+        UnityAds,
+        AdColony,
+        Chartboost
+    }
+}

@@ -1,0 +1,9 @@
+namespace RALNEDEX
+{
+    public enum Market
+    {
+        GooglePlay,
+        Amazon,
+        AppStore
+    }
+}
