@@ -76,8 +76,15 @@ public abstract class Mission : Photon.PunBehaviour
 
     public virtual void OnPlayerInMissionTrigger(MissionTrigger.Type type, bool inTrigger)
     {
+        // The UI may serve several missions: it is taken only while free and given back only by
+        // the mission holding it.
         if (type == MissionTrigger.Type.TASK_START && !Started && !disabled)
-            ui.Attach(inTrigger ? this : null);
+        {
+            if (inTrigger && !ui.AttachedMission)
+                ui.Attach(this);
+            else if (!inTrigger && ui.AttachedMission == this)
+                ui.Attach(null);
+        }
         else if (type == MissionTrigger.Type.TASK_END && inTrigger)
             FinishMission(true);
     }

@@ -17,7 +17,7 @@ public class MissionUI : MonoBehaviour
     public GUIGroup failUI;
     public Text finalReward;
 
-    protected Mission AttachedMission { get; private set; }
+    public Mission AttachedMission { get; private set; }
 
     protected virtual void Awake()
     {
