@@ -41,7 +41,7 @@ namespace UnityEngine
         {
             protected override List<MemberInfo> GetSerializableMembers(Type type)
             {
-                return type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsNotSerialized).Cast<MemberInfo>().ToList();
+                return type.GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => !f.IsDefined(typeof(NonSerializedAttribute))).Cast<MemberInfo>().ToList();
             }
         }
 
