@@ -51,11 +51,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float realtimeSinceStartup { get; internal set; }
         public static int frameCount { get; internal set; }
-
-        public static float time
-        {
-            get { return (float)now; }
-        }
     }
 
     public static class Engine
