@@ -15,7 +15,7 @@ public static class Host
     public static void Main()
     {
         Start();
-        Console.WriteLine("Commands: click PATH, toggle PATH on|off, slide PATH VALUE, drag PATH DX DY, move PATH X Y Z, wait SECONDS, focus on|off, show, quit");
+        Console.WriteLine("Commands: click PATH, toggle PATH on|off, slide PATH VALUE, drag PATH DX DY, move PATH X Y Z, wait SECONDS, focus on|off, network off, show, quit");
         string line;
         while ((line = Console.ReadLine()) != null && Execute(line))
         {
@@ -48,6 +48,10 @@ public static class Host
                 return true;
             case "focus":
                 Engine.Broadcast("OnApplicationFocus", words[1] == "on");
+                return true;
+            case "network":
+                if (words[1] == "off")
+                    PhotonNetwork.SimulateConnectionLoss();
                 return true;
             case "show":
                 Show();
@@ -100,7 +104,8 @@ public static class Host
         return float.Parse(text, CultureInfo.InvariantCulture);
     }
 
-    /// <summary>Prints each active UI object with what it shows.</summary>
+    /// <summary>Prints each active UI object with what it shows, and a shown group that holds
+    /// nothing else.</summary>
     static void Show()
     {
         Console.WriteLine("Scene {0}", SceneManager.GetActiveScene().buildIndex);
@@ -112,7 +117,10 @@ public static class Host
                 ui.GetComponent<Toggle>() is Toggle toggle ? (toggle.isOn ? " [on]" : " [off]") : "",
                 ui.GetComponent<Slider>() is Slider slider ? $" [{slider.value:0.00}]" : "",
                 ui.GetComponent<Image>() is Image image && image.fillAmount < 1 ? $" [fill {image.fillAmount:0.00}]" : "",
-                ui.GetComponent<Selectable>() is Selectable selectable && !selectable.interactable ? " (not interactable)" : "");
+                ui.GetComponent<Selectable>() is Selectable selectable && !selectable.interactable ? " (not interactable)" : "",
+                ui.GetComponent<Graphic>() is Graphic graphic && graphic.color.a < 1 ? " (dimmed)" : "");
+            if (shown.Length == 0 && ui.GetComponent<GUIGroup>())
+                shown = " [shown]";
             if (shown.Length > 0)
                 Console.WriteLine(Path(ui.transform) + shown);
         }

@@ -118,8 +118,13 @@ public static class Scenes
         var station = Node("GasStation", null, new Vector3(0, 0, 30)).AddComponent<GasStation>();
         var pump = Node("Pump", station.transform).AddComponent<ColliderEventTrigger>();
         Box(pump.gameObject, new Vector3(6, 3, 6), true);
-        pump.onEnter.AddListener(c => station.OnCarInPlace(true));
-        pump.onExit.AddListener(c => station.OnCarInPlace(false));
+        // The pump's layer meets only cars.
+        pump.onEnter.AddListener(c => { if (c.gameObject.layer == CarLayer) station.OnCarInPlace(true); });
+        pump.onExit.AddListener(c => { if (c.gameObject.layer == CarLayer) station.OnCarInPlace(false); });
+        var payment = Panel("PaymentDialog", hud, false).AddComponent<GasStationPaymentDialog>();
+        payment.priceText = Label("Price", payment.transform);
+        Button("Pay", payment.transform, payment.OnButtonClick);
+        station.onRefuellingStateChanged.AddListener(payment.SetVisible);
         Pickup<PoliceBlinkerPickup>("PoliceBlinker", new Vector3(-20, 0, 0));
         Pickup<MoneyPickup>("Cash", new Vector3(-20, 0, 10)).money = 500;
 
@@ -211,11 +216,6 @@ public static class Scenes
     /// on-foot, in-car and HUD screens.</summary>
     static void Driving(out Transform hud, out Transform fps, out Money money)
     {
-        var game = Node("GameController").AddComponent<GameController>();
-        var cars = Node("CarManager").AddComponent<CarManager>();
-        cars.carSpawn = Node("CarSpawn", cars.transform).transform;
-        money = Node("Money").AddComponent<Money>();
-
         var player = Node("Player");
         player.layer = PlayerLayer;
         Box(player, new Vector3(0.6f, 1.8f, 0.6f), false);
@@ -235,7 +235,16 @@ public static class Scenes
         Button("GetIn", fps, onFoot.OnGetInCar);
         var inCar = Canvas("CarCanvas").AddComponent<CarCanvas>();
         Button("GetOut", inCar.transform, inCar.OnGetOutOfCar);
+        // The controller wakes after the player and the screens, so the weapon holder finds the
+        // weapon screen before the controller hides it; the car after the controller, whose maps
+        // its icon takes.
+        var game = Node("GameController").AddComponent<GameController>();
+        var cars = Node("CarManager").AddComponent<CarManager>();
+        cars.carSpawn = Node("CarSpawn", cars.transform).transform;
+        money = Node("Money").AddComponent<Money>();
+
         var indicators = inCar.gameObject.AddComponent<ToggleGroup>();
+        indicators.allowSwitchOff = true;
         Toggle("Lights", inCar.transform, null, game.OnLightsEnabled);
         Toggle("LeftBlinker", inCar.transform, indicators, game.OnLeftBlinkerEnabled);
         Toggle("RightBlinker", inCar.transform, indicators, game.OnRightBlinkerEnabled);
@@ -245,16 +254,21 @@ public static class Scenes
         var gasoline = Panel("Gasoline", inCar.transform).AddComponent<GasolineUI>();
         gasoline.level = Panel("Level", gasoline.transform).AddComponent<Image>();
 
-        var hudCanvas = Canvas("HUD");
-        hud = hudCanvas.transform;
-        var pause = hudCanvas.AddComponent<GamePause>();
-        pause.audioVolumeAtPause = 0.2f;
-        Button("Pause", hud, () => pause.SetPause(true));
+        hud = Canvas("HUD").transform;
         var pauseScreen = Panel("PauseScreen", hud);
+        // Wakes after the pause screen, so its setting toggles hand every listener the stored
+        // settings before the pause hides them.
+        var pause = Node("GamePause", hud).AddComponent<GamePause>();
+        pause.audioVolumeAtPause = 0.2f;
         pause.pauseUI = (RectTransform)pauseScreen.transform;
+        Button("Pause", hud, () => pause.SetPause(true));
         Button("Resume", pauseScreen.transform, () => pause.SetPause(false));
         Button("Restart", pauseScreen.transform, GlobalEvents.OnRestartPressed);
-        Button("Menu", pauseScreen.transform, () => GlobalEvents.OnIntentToSwitchScene(0));
+        Button("Menu", pauseScreen.transform, () =>
+        {
+            pause.SetPause(false);
+            GlobalEvents.OnIntentToSwitchScene(0);
+        });
         GameSettingToggles(pauseScreen.transform, game);
 
         var map = Panel("Minimap", hud).AddComponent<InteractiveMap>();
@@ -270,7 +284,8 @@ public static class Scenes
         Button("ZoomOut", hud, map.ZoomOut);
     }
 
-    /// <summary>A car prefab; the inspector values differ only in the radio's order.</summary>
+    /// <summary>A car prefab; the inspector values differ only in the radio's order and the police
+    /// car's own siren.</summary>
     static GameObject Car(string id, bool randomRadio)
     {
         var car = Node(id);
@@ -286,6 +301,7 @@ public static class Scenes
 
         Sound(Node("Horn", car.transform), Clip("horn", 1)).gameObject.AddComponent<Horn>();
         var siren = Node("Siren", car.transform).AddComponent<Siren>();
+        siren.gameObject.SetActive(id == "police");
         siren.hornClip = Clip("siren", 2);
         AudioSource sirenSound = Sound(Node("Sound", siren.transform), siren.hornClip);
         sirenSound.loop = true;

@@ -196,7 +196,7 @@ public class GameController : MonoBehaviour
 
     public void OnSirenEnabled(bool enabled)
     {
-        if(CurrentCar.siren)
+        if(CurrentCar.siren && CurrentCar.siren.isActiveAndEnabled)
         {
             CurrentCar.siren.SetActive(enabled);
         }

@@ -69,6 +69,10 @@ public class MissionUI : MonoBehaviour
             finishUI.SetVisible(success);
         if (failUI)
             failUI.SetVisible(!success);
+        if (timer)
+            timer.text = "";
+        if (targetText)
+            targetText.text = "";
     }
 
     /// <summary>

@@ -25,9 +25,9 @@ public abstract class Weapon : MonoBehaviour {
     }
 
     protected virtual void OnDisable() {
-        // Stopping coroutines mid-attack leaves IsFiring true until the next enable; a pending hit
-        // is cancelled.
+        // A pending hit is cancelled, and the weapon is ready to fire on the next enable.
         StopAllCoroutines();
+        IsFiring = false;
     }
 
     /// <summary>

@@ -22,6 +22,7 @@ public abstract class WorldPickupItem : ColliderTrigger {
     }
 
 	private void Awake() {
+        gameObject.SetActive(!IsPickedUp);
 	}
 
     /// <summary>

@@ -1,7 +1,6 @@
 // Stand-in for the games service plug-in (Google Play Games), a sign-in service: the local user
-// signs in at once; each report is kept in memory and printed, and its callback gets true.
+// signs in at once; each report is printed, and its callback gets true.
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -11,9 +10,6 @@ namespace GooglePlayGames
     {
         public static bool DebugLogEnabled { get; set; }
         public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
-
-        public readonly Dictionary<string, double> achievements = new Dictionary<string, double>();
-        public readonly Dictionary<string, long> scores = new Dictionary<string, long>();
 
         public bool authenticated { get; private set; }
 
@@ -37,21 +33,18 @@ namespace GooglePlayGames
 
         public void ReportProgress(string achievementID, double progress, Action<bool> callback)
         {
-            achievements[achievementID] = progress;
             Debug.Log($"[Play Games] achievement {achievementID} progress {progress}");
             callback(true);
         }
 
         public void IncrementAchievement(string achievementID, int steps, Action<bool> callback)
         {
-            achievements[achievementID] = achievements.GetValueOrDefault(achievementID) + steps;
-            Debug.Log($"[Play Games] achievement {achievementID} steps {achievements[achievementID]}");
+            Debug.Log($"[Play Games] achievement {achievementID} steps {steps}");
             callback(true);
         }
 
         public void ReportScore(long score, string board, Action<bool> callback)
         {
-            scores[board] = score;
             Debug.Log($"[Play Games] leaderboard {board} score {score}");
             callback(true);
         }

@@ -34,7 +34,6 @@ public class PhotonPlayer
 
 public class Room
 {
-    public string name;
     public bool open = true;
     public int playerCount;
     public int maxPlayers;
@@ -109,7 +108,7 @@ public static class PhotonNetwork
     {
         Later(() =>
         {
-            room = new Room { name = roomName, playerCount = 1, maxPlayers = roomOptions.MaxPlayers };
+            room = new Room { playerCount = 1, maxPlayers = roomOptions.MaxPlayers };
             player.isMasterClient = true;
             Callback(b => b.OnJoinedRoom());
         });

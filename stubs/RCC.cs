@@ -73,16 +73,24 @@ public class RCC_Settings : ScriptableObject
     public AudioClip indicatorClip;
 }
 
+/// <summary>Follows the car it was given, position only.</summary>
 public class RCC_Camera : MonoBehaviour
 {
+    public Transform target;
+
+    private void LateUpdate()
+    {
+        if (target)
+            transform.position = target.position;
+    }
 }
 
 public class RCC_AICarController : MonoBehaviour
 {
 }
 
-/// <summary>Getting in hides the player and shows the car camera; getting out puts the player at
-/// getOutPosition and hides the car camera.</summary>
+/// <summary>Getting in hides the player and shows the car camera, given this car; getting out puts
+/// the player at getOutPosition and hides the car camera.</summary>
 public class RCC_EnterExitCar : MonoBehaviour
 {
     public Transform getOutPosition;
@@ -109,11 +117,14 @@ public class RCC_EnterExitCar : MonoBehaviour
         SetCameraActive(false);
     }
 
-    private static void SetCameraActive(bool active)
+    private void SetCameraActive(bool active)
     {
         RCC_Camera carCamera = FindObjectOfType<RCC_Camera>(true);
         if (carCamera)
+        {
+            carCamera.target = active ? transform : null;
             carCamera.gameObject.SetActive(active);
+        }
     }
 }
 

@@ -36,6 +36,8 @@ public class DrivingTests : Play
         Assert.True(Shown("CarCanvas/GetOut"));
         Assert.False(Shown("Player"));
         Assert.Same(Game.carCamera.transform, Map.target);
+        Run("move Sedan(Clone) 200 0 -100", "wait 0.1");
+        Near(new Vector3(100, -50), Map.positionRect.localPosition);
     }
 
     [Fact]
@@ -79,11 +81,12 @@ public class DrivingTests : Play
         Assert.False(Find<Toggle>("CarCanvas/LeftBlinker").isOn);
         Assert.Equal(RCC_CarControllerV3.IndicatorsOn.All, Game.CurrentCar.controller.indicatorsOn);
         Assert.Equal(1f, car.Find("IndicatorR").GetComponent<RCC_LightGeneric>().LightIntencity);
+        Run("toggle CarCanvas/Emergency off");
+        Assert.Equal(RCC_CarControllerV3.IndicatorsOn.Off, Game.CurrentCar.controller.indicatorsOn);
 
         Run("toggle CarCanvas/Siren on", "toggle CarCanvas/Horn on", "wait 0.1");
-        Assert.True(Game.CurrentCar.siren.Active);
-        Assert.True(car.Find("Siren/Blinker").GetComponent<PoliceBlinker>().enabled);
-        Assert.True(car.Find("Siren/Sound").GetComponent<AudioSource>().isPlaying);
+        Assert.False(Game.CurrentCar.siren.Active);
+        Assert.False(car.Find("Siren/Sound").GetComponent<AudioSource>().isPlaying);
         Assert.True(Game.CurrentCar.horn.source.isPlaying);
         Run("toggle CarCanvas/Horn off");
         Assert.False(Game.CurrentCar.horn.source.isPlaying);
@@ -96,12 +99,18 @@ public class DrivingTests : Play
         Run("click FPSCanvas/GetIn", "move Sedan(Clone) -20 0 0", "wait 0.1");
         Assert.Same(Game.CurrentCar.siren.hornClip, Game.CurrentCar.horn.source.clip);
         Assert.Contains("YOUR_ACHIEVEMENT_ID_POLICE", Log);
+        AudioSource siren = Game.CurrentCar.siren.transform.Find("Sound").GetComponent<AudioSource>();
+        Run("toggle CarCanvas/Siren on", "wait 0.1");
+        Assert.True(Game.CurrentCar.siren.transform.Find("Blinker").GetComponent<PoliceBlinker>().enabled);
+        Assert.True(siren.isPlaying);
 
         Run("wait 299");
         Assert.Same(Game.CurrentCar.siren.hornClip, Game.CurrentCar.horn.source.clip);
         Run("wait 1");
         Assert.Equal("horn", Game.CurrentCar.horn.source.clip.name);
         Assert.False(Game.CurrentCar.siren.gameObject.activeSelf);
+        Run("toggle CarCanvas/Siren off", "toggle CarCanvas/Siren on");
+        Assert.False(siren.isPlaying);
     }
 
     [Fact]
@@ -125,6 +134,8 @@ public class DrivingTests : Play
 
         Run("click HUD/Pause", "click HUD/PauseScreen/Menu", "wait 0.1");
         Assert.Equal(0, Scene);
+        Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(1f, AudioListener.volume);
     }
 
     [Fact]
@@ -150,11 +161,15 @@ public class DrivingTests : Play
     public void DrivingIntoTheGasStationFillsTheTank()
     {
         Level("City");
-        Run("click FPSCanvas/GetIn");
         var gasoline = Game.CurrentCar.controller.GetComponent<Gasoline>();
         gasoline.gasoline = 0.1f;
-        Run("move Sedan(Clone) 0 0 30", "wait 0.5");
+        Run("move Player 0 0 30", "wait 0.5");
+        Assert.False(Find<GasStation>("GasStation").CarInPlace);
+        Assert.Equal(0.1f, gasoline.gasoline);
+
+        Run("click FPSCanvas/GetIn", "move Sedan(Clone) 0 0 30", "wait 0.5");
         Assert.True(Find<GasStation>("GasStation").CarInPlace);
+        Assert.True(Shown("HUD/PaymentDialog/Pay"));
         Assert.InRange(gasoline.gasoline, 0.3f, 0.99f);
         Assert.DoesNotContain("YOUR_ACHIEVEMENT_ID_REFUEL", Log);
 
@@ -162,6 +177,8 @@ public class DrivingTests : Play
         Assert.Equal(1f, gasoline.gasoline);
         Assert.Equal(1f, Find<Image>("CarCanvas/Gasoline/Level").fillAmount);
         Assert.Contains("Unlock achievement YOUR_ACHIEVEMENT_ID_REFUEL - result: True", Log);
+        Run("move Sedan(Clone) 0 0 0", "wait 0.1");
+        Assert.False(Shown("HUD/PaymentDialog"));
     }
 
     [Fact]

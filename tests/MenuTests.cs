@@ -24,6 +24,9 @@ public class MenuTests : Play
         Assert.False(Shown("Canvas/Garage/Select"));
         Assert.Equal(0.3f, Find<Toggle>("Canvas/Garage/Cars/Car2").targetGraphic.color.a, 3);
         Assert.False(Find<Toggle>("Canvas/Garage/Cars/Car1").isOn);
+        Run("show");
+        Assert.Contains("Canvas/Garage/Cars/Car2 [on] (dimmed)", Log);
+        Assert.Contains("Canvas/Garage/Cars/Car1/Default [shown]", Log);
     }
 
     [Fact]
@@ -44,7 +47,8 @@ public class MenuTests : Play
         Assert.True(RCC_Settings.Instance.useSteeringWheelForSteering);
         Assert.False(Find<Toggle>("Canvas/Settings/Controls/Arrows").isOn);
 
-        Run("toggle Canvas/Settings/Controls/Accelerometer on");
+        Run("toggle Canvas/Settings/Controls/Accelerometer on", "toggle Canvas/Settings/Controls/Accelerometer off");
+        Assert.True(Find<Toggle>("Canvas/Settings/Controls/Accelerometer").isOn);
         Assert.True(RCC_Settings.Instance.useAccelerometerForSteering);
         Assert.False(RCC_Settings.Instance.useSteeringWheelForSteering);
 
@@ -69,16 +73,17 @@ public class MenuTests : Play
     [Fact]
     public void DamageAndTransmissionTogglesReachTheCars()
     {
-        Run("toggle Canvas/Settings/Damage on");
+        Run("toggle Canvas/Settings/Damage on", "toggle Canvas/Settings/ManualTransmission on");
         Level("City");
         Assert.True(Game.CurrentCar.controller.useDamage);
+        Assert.False(RCC_Settings.Instance.autoReverse);
 
         Run("click HUD/Pause");
         Assert.True(Find<Toggle>("HUD/PauseScreen/Damage").isOn);
-        Run("toggle HUD/PauseScreen/Damage off", "toggle HUD/PauseScreen/ManualTransmission on", "wait 0.1");
+        Run("toggle HUD/PauseScreen/Damage off", "toggle HUD/PauseScreen/ManualTransmission off", "wait 0.1");
         Assert.False(Game.CurrentCar.controller.useDamage);
-        Assert.False(RCC_Settings.Instance.autoReverse);
-        Assert.True(GameSettings.Instance.ManualTransmission);
+        Assert.True(RCC_Settings.Instance.autoReverse);
+        Assert.False(GameSettings.Instance.ManualTransmission);
     }
 
     [Fact]

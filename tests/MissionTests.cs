@@ -30,6 +30,8 @@ public class MissionTests : Play
         Run("move Sedan(Clone) 140 0 0", "wait 0.1");
         Assert.Equal(4000, Money.Balance);
         Assert.Equal("4000", Find<Text>("HUD/Mission/Finish/Reward").text);
+        Assert.Equal("", Find<Text>("HUD/Mission/Timer").text);
+        Assert.Equal("", Find<Text>("HUD/Mission/Target").text);
         Assert.Same(atm.transform, atm.atm.transform.parent);
 
         Run("click HUD/Mission/Finish/OK");
@@ -96,8 +98,7 @@ public class MissionTests : Play
     public void LosingTheConnectionShowsThePopupAndFailsTheTrial()
     {
         MoneyPickupOnline trial = StartMoneyTrial();
-        PhotonNetwork.SimulateConnectionLoss();
-        Run("wait 0.1");
+        Run("network off", "wait 0.1");
         Assert.Equal("Connection lost", Find<Text>("HUD/Popup/Panel/Title").text);
         Assert.True(Shown("HUD/Mission/Fail"));
         Assert.False(trial.Started);

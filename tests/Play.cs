@@ -7,9 +7,9 @@ using Xunit;
 
 /// <summary>
 /// Each test starts the game afresh in the Menu, as the example does, and plays it through the
-/// host's commands.
+/// host's commands; an exception in the log fails it.
 /// </summary>
-public abstract class Play
+public abstract class Play : System.IDisposable
 {
     private readonly StringWriter log = new StringWriter();
 
@@ -24,6 +24,11 @@ public abstract class Play
     protected string Log
     {
         get { return log.ToString(); }
+    }
+
+    public void Dispose()
+    {
+        Assert.DoesNotContain("Exception:", Log);
     }
 
     protected static GameController Game

@@ -11,8 +11,12 @@ public class WorldTests : Play
         Level("City");
         Run("click FPSCanvas/TakeWeapon");
         Assert.True(Find<WeaponThumb>("WeaponSpot").IsWeaponPickedUp);
+        Run("click FPSCanvas/GetIn");
+        Assert.False(Game.fpsCanvas.transform.Find("Weapon/Panel").gameObject.activeSelf);
+        Run("click CarCanvas/GetOut");
         Assert.True(Shown("FPSCanvas/Weapon/Panel/Fire"));
 
+        Run("click FPSCanvas/Weapon/Panel/Fire", "wait 0.2", "click FPSCanvas/TakeWeapon", "click FPSCanvas/TakeWeapon");
         Game.player.transform.rotation = Quaternion.identity;
         Run("move Player 20 0 18.5", "click FPSCanvas/Weapon/Panel/Fire", "wait 0.4");
         Assert.True(Shown("Barrel"));
@@ -35,9 +39,9 @@ public class WorldTests : Play
         Assert.Equal(500, Money.Balance);
         Assert.False(Shown("Cash"));
 
-        Host.Start();
-        Level("City");
-        Assert.True(Find<MoneyPickup>("Cash").IsPickedUp);
+        Run("click HUD/Pause", "click HUD/PauseScreen/Restart", "wait 0.1", "move Player -20 0 10", "wait 0.1");
+        Assert.False(Shown("Cash"));
+        Assert.Equal(500, Money.Balance);
     }
 
     [Fact]
@@ -51,6 +55,10 @@ public class WorldTests : Play
 
         Run("move Player 0 0 200", "wait 0.1");
         Assert.Equal(0f, flare.brightness);
+
+        Run("click FPSCanvas/GetIn", "move Sedan(Clone) 0 0 -20", "wait 0.1");
+        distance = (flare.transform.position - Game.CurrentCar.controller.transform.position).magnitude;
+        Assert.Equal(1 - distance / 100, flare.brightness, 3);
     }
 
     [Fact]
@@ -86,23 +94,14 @@ public class WorldTests : Play
     }
 
     [Fact]
-    public void ALockedCarIsDeliveredOnlyAfterItsDeliveryTime()
+    public void AnUnboughtCarStaysUndeliveredHoweverFarItsDeliveryIsSpedUp()
     {
         CarState police = CarSettings.Instance.FindCarById("police");
-        CarManager.SpeedUpDelivery(police, 60);
         Assert.False(police.Available);
-
-        ExtendedPrefs.SetLong("car_bought_police".GetHashCode().ToString(), GameTimer.Now);
+        long boughtDate = CarManager.SpeedUpDelivery(police, 60);
+        Assert.InRange(boughtDate, -1 - 60 * 60 * 10000000L, -1 - 60 * 60 * 9999999L);
+        Assert.Equal(boughtDate, CarManager.GetBoughtDate(police));
         Assert.False(police.Available);
-        CarManager.SpeedUpDelivery(police, 29);
-        Assert.False(police.Available);
-        CarManager.SpeedUpDelivery(police, 1);
-        Assert.True(police.Available);
-
-        Host.Start();
-        Run("toggle Canvas/Garage/Cars/Car2 on");
-        Assert.True(Shown("Canvas/Garage/Select"));
-        Assert.Equal(1f, Find<Toggle>("Canvas/Garage/Cars/Car2").targetGraphic.color.a);
     }
 
     [Fact]

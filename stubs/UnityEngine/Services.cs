@@ -29,10 +29,6 @@ namespace UnityEngine
         public static void SetString(string key, string value) => values[key] = value;
         public static bool HasKey(string key) => values.ContainsKey(key);
         public static void DeleteAll() => values.Clear();
-
-        public static void Save()
-        {
-        }
     }
 
     public static class JsonUtility

@@ -17,7 +17,6 @@ namespace UnityEngine.Events
 
         public void AddListener(UnityAction call) => calls.Add(call);
         public void RemoveListener(UnityAction call) => calls.Remove(call);
-        public void RemoveAllListeners() => calls.Clear();
 
         public void Invoke()
         {
@@ -92,6 +91,8 @@ namespace UnityEngine.UI
     public class ToggleGroup : MonoBehaviour
     {
         internal readonly List<Toggle> toggles = new List<Toggle>();
+
+        public bool allowSwitchOff;
     }
 
     public class Toggle : Selectable
@@ -109,7 +110,8 @@ namespace UnityEngine.UI
 
         ToggleGroup toggleGroup;
 
-        /// <summary>Joining a group keeps at most one of its toggles on.</summary>
+        /// <summary>Joining a group keeps at most one of its toggles on, and its last one on
+        /// unless the group allows switching off.</summary>
         public ToggleGroup group
         {
             get { return toggleGroup; }
@@ -125,7 +127,7 @@ namespace UnityEngine.UI
             get { return m_IsOn; }
             set
             {
-                if (m_IsOn == value)
+                if (m_IsOn == value || !value && toggleGroup && !toggleGroup.allowSwitchOff && !toggleGroup.toggles.Exists(t => t != this && t.isOn))
                     return;
                 m_IsOn = value;
                 if (value && toggleGroup)
