@@ -146,7 +146,7 @@ public static class Scenes
         Box(water.gameObject, new Vector3(10, 4, 10), true);
         water.mask = 1 << PlayerLayer;
         var breakAudio = Node("BreakAudio").AddComponent<AudioSource>();
-        Breakable<Brokable>("Barrel", null, new Vector3(20, 0, 20), breakAudio);
+        Breakable<Brokable>("Barrel", null, new Vector3(20, 0, 20), breakAudio, true);
 
         var atm = Mission<StealingATM>("StealingATM", "stealing_atm", new Vector3(100, 0, 0), ui, money, 40);
         atm.missionTime = 120;
@@ -164,7 +164,7 @@ public static class Scenes
         Mission<MultiplayerRace>("Race", "race_desert", new Vector3(0, 0, 100), ui, money, 50).missionTime = 60;
         Mission<GirlMission>("Girl", "girl", new Vector3(-100, 0, 0), ui, money, 30);
         var transport = Mission<ObjectTransportationMission>("Transport", "transport", new Vector3(0, 0, -100), ui, money, 0);
-        var glass = Breakable<BrokableGlassGroup>("Glass", transport.transform, new Vector3(10, 0, 0), breakAudio);
+        var glass = Breakable<BrokableGlassGroup>("Glass", transport.transform, new Vector3(10, 0, 0), breakAudio, false);
         glass.group = Node("Objects", transport.transform, new Vector3(12, 0, 0)).AddComponent<TransportableObjectsGroup>();
         glass.group.objects = new TransportableObject[2];
         for (int i = 0; i < 2; i++)
@@ -276,8 +276,8 @@ public static class Scenes
         map.maskRect.sizeDelta = new Vector2(200, 200);
         map.minimapRect = map.container = (RectTransform)Panel("World", map.transform).transform;
         map.positionRect = (RectTransform)Panel("PlayerIcon", map.transform).transform;
-        map.bottomLeft = MapPoint("BottomLeft", map.minimapRect, new Vector3(-500, 0, -500), new Vector3(-250, -250));
-        map.topRight = MapPoint("TopRight", map.minimapRect, new Vector3(500, 0, 500), new Vector3(250, 250));
+        map.bottomLeft = MapPoint("BottomLeft", map.minimapRect, new Vector3(-500, 10, -500), new Vector3(-250, -250));
+        map.topRight = MapPoint("TopRight", map.minimapRect, new Vector3(500, 10, 500), new Vector3(250, 250));
         map.objectTemplate = Panel("Icon", Panel("Templates", map.transform, false).transform);
         map.objectTemplate.AddComponent<Image>();
         Button("ZoomIn", hud, map.ZoomIn);
@@ -388,15 +388,16 @@ public static class Scenes
         }
     }
 
-    static T Breakable<T>(string name, Transform parent, Vector3 position, AudioSource audio) where T : Brokable
+    /// <summary>A prop whose fragments are its own children, or sit in a container beside it.</summary>
+    static T Breakable<T>(string name, Transform parent, Vector3 position, AudioSource audio, bool ownFragments) where T : Brokable
     {
         var brokable = Node(name, parent, position).AddComponent<T>();
         Box(brokable.gameObject, Vector3.one, false);
         brokable.audio = audio;
         brokable.clip = Clip("break", 1);
-        brokable.fragmentsContainer = Node(name + "Fragments", parent, position).transform;
+        Transform fragments = ownFragments ? brokable.transform : brokable.fragmentsContainer = Node(name + "Fragments", parent, position).transform;
         for (int i = 0; i < 3; i++)
-            Node("Fragment" + i, brokable.fragmentsContainer, new Vector3(0, 0.3f * i, 0)).AddComponent<BrokenFragment>();
+            Node("Fragment" + i, fragments, new Vector3(0, 0.3f * i, 0)).AddComponent<BrokenFragment>();
         return brokable;
     }
 

@@ -30,11 +30,17 @@ public class Brokable : MonoBehaviour, Hittable {
     
     protected virtual void Awake() {
         if (!fragmentsContainer) {
-            // Without a container, fragments are searched under this object itself.
+            // Without a container, fragments are searched under this object itself and moved
+            // beside it, so hiding the intact object leaves them shown.
             fragmentsContainer = transform;
         }
 
-        fragments = fragmentsContainer.GetComponentsInChildren<BrokenFragment>();
+        fragments = fragmentsContainer.GetComponentsInChildren<BrokenFragment>(true);
+        if (fragmentsContainer == transform) {
+            foreach (BrokenFragment fragment in fragments) {
+                fragment.transform.SetParent(transform.parent);
+            }
+        }
         IsBroken = false;
     }
 

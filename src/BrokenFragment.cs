@@ -36,8 +36,8 @@ public class BrokenFragment : MonoBehaviour {
 
     void Update() {
         if (rig != null) {
-            if (rig.velocity.magnitude < 0.01f) {
-                // Once the fragment settles, it loses physics and its 30 s timer is replaced by a
+            if (rig.velocity.magnitude < 0.01f && (transform.position - originPos).magnitude > 0.01f) {
+                // Once the fragment has left its start and settles, it loses physics and its 30 s timer is replaced by a
                 // shorter one. Only the random part is divided, giving 10 ± 3.33 s, from 6.67 to
                 // 13.33.
                 Destroy(rig);

@@ -99,7 +99,9 @@ public class GameController : MonoBehaviour
         // siren and horn on the current car.
         if (arg is PoliceBlinkerPickup && CurrentCar.siren != null && CurrentCar.horn != null)
         {
-            // The original clip is captured here so the delayed restore can put it back.
+            // The car and its original clip are captured here so the delayed restore puts it back
+            // on that car, even after a switch to another.
+            Car car = CurrentCar;
             AudioClip baseClip = CurrentCar.horn.source.clip;
             CurrentCar.siren.gameObject.SetActive(true);
             CurrentCar.horn.source.clip = CurrentCar.siren.hornClip;
@@ -107,8 +109,8 @@ public class GameController : MonoBehaviour
             // Restores the horn after the delay given by 300.
             CoroutineUtility.Do(this, () =>
             {
-                CurrentCar.siren.gameObject.SetActive(false);
-                CurrentCar.horn.source.clip = baseClip;
+                car.siren.gameObject.SetActive(false);
+                car.horn.source.clip = baseClip;
             }, 300);
         }
     }
@@ -151,7 +153,7 @@ public class GameController : MonoBehaviour
             if (state && state.state != null)
                 GameState.DefaultCar = state.state.id;
         }
-        else if (car.isPlayerIn)
+        else if (!arg && car.isPlayerIn)
             car.Exit();
 
         // The canvases depend on both the request and the car's actual state, so a failed entry

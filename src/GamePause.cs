@@ -54,8 +54,8 @@ public class GamePause : MobileBehaviour
     {
         base.OnApplicationFocus(focused);
         // Skips auto-pause while the on-screen keyboard is up, because opening it can take focus
-        // away from the app.
-        if (!focused && !Paused && !TouchScreenKeyboard.visible)
+        // away from the app, and in the editor unless OnLostFocusInEditor is set.
+        if (!focused && !Paused && !TouchScreenKeyboard.visible && (OnLostFocusInEditor || !Application.isEditor))
             SetPause(true);
     }
 }

@@ -240,8 +240,9 @@ public class InteractiveMap : MonoBehaviour{
 
 	//Main logic
 	public Vector2 CalculateScreenPosition (Vector3 position3d) {
-		// Height is ignored, so only the ground position is projected.
-		position3d.y = 0;
+		// Height is ignored: the point is taken at the calibration points' height, so only the
+		// ground position is projected.
+		position3d.y = bottomRight3d.y;
 		//Calculations:
 		float distance3d = (bottomRight3d - position3d).magnitude;
 		// The angle from back splits the vector to bottom-right into its x and z lengths, then
@@ -268,6 +269,7 @@ public class InteractiveMap : MonoBehaviour{
 			yield return new WaitForSeconds (Time.fixedDeltaTime);
 			timer -= Time.fixedDeltaTime;
 		}
+		ZoomFactor = targetZoom;
 	}
 
 	private void RefreshTarget () {

@@ -136,6 +136,17 @@ public class MoneyPickupOnline : TimedMission
     [PunRPC]
     void StartCountDown()
     {
+        // The room is full now, so the local player's position in the final player list picks
+        // the spawn point; for example, the third in the list uses spawn.points[2].
+        for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
+        {
+            if(PhotonNetwork.playerList[i].isLocal)
+            {
+                playerSpawnPosition = i;
+                break;
+            }
+        }
+
         // create network player
         CreateNetworkPlayer();
 
@@ -195,16 +206,6 @@ public class MoneyPickupOnline : TimedMission
 
             case MatchmakerEventType.ROOM_JOINED:
                 
-                // The local player's position in the player list picks the spawn point; for
-                // example, the third to join uses spawn.points[2].
-                for (int i = 0; i < PhotonNetwork.playerList.Length; i++)
-                {
-                    if(PhotonNetwork.playerList[i].isLocal)
-                    {
-                        playerSpawnPosition = i;
-                        break;
-                    }
-                }
                 // Re-dispatches through this method so the full-room check below also runs for our
                 // own join.
                 OnMatchmakerEvent(MatchmakerEventType.PLAYER_CONNECTED, PhotonNetwork.player);
@@ -246,12 +247,12 @@ public class MoneyPickupOnline : TimedMission
         base.OnMasterClientSwitched(newMasterClient);
 
         //we were most likely in race pre-start countdown 
-        //and host left, so we start the race
+        //and host left, so we start the race for everyone
 
         if (CurrentStage == Stage.COUNTDOWN && newMasterClient.isLocal)
         {
             StopAllCoroutines();
-            OnRaceStart();
+            PhotonNetwork.RPC(photonView, "OnRaceStart", PhotonTargets.AllViaServer, false);
         }
     }
 

@@ -88,7 +88,8 @@ public class MusicPlayer : InteractiveObject
 
     private IEnumerator PlayNext(float delay)
     {
-        yield return new WaitForSeconds(delay);
+        if (delay > 0)
+            yield return new WaitForSeconds(delay);
 
         // An empty playlist ends the chain without changing the clip.
         if (playlist.Length > 0)

@@ -1,3 +1,4 @@
+using System.Linq;
 using UnityEngine;
 
 public class WeaponMeele : Weapon {
@@ -24,22 +25,22 @@ public class WeaponMeele : Weapon {
     protected override bool OnHit() {
         var hit = false;
 
-        // RaycastAll results are unordered, so the first Hittable found is not necessarily the
-        // nearest.
+        // Hits are taken nearest first, and the nearest collider ends the search, so a wall
+        // shields what stands behind it.
         foreach (RaycastHit hitInfo in Physics.RaycastAll(
                 transform.position,
                 transform.forward, 
                 range,
                 mask
-        )) { 
+        ).OrderBy(h => h.distance)) { 
             // Any collider in range counts as a hit for the sound, even one with no Hittable.
             hit = true;
 
             var ie = hitInfo.collider.GetComponent<Hittable>();
             if (ie != null) {
                 ie.Hit(this, gameObject);
-                return hit;
             }
+            return hit;
         }
 
         return hit;

@@ -121,7 +121,8 @@ public class MissionTests : Play
 
         Run("move Player 0 0 -100", "wait 0.1", "click HUD/Mission/Offer/Start", "click FPSCanvas/TakeWeapon");
         Game.player.transform.rotation = Quaternion.identity;
-        Run("move Player 10 0 -101.5", "click FPSCanvas/Weapon/Panel/Fire", "wait 0.6");
+        Run("move Barrel 10 0 -99.2", "move Player 10 0 -101.5", "click FPSCanvas/Weapon/Panel/Fire", "wait 0.6");
+        Assert.True(Shown("Barrel"));
         Assert.False(Shown("Transport/Glass"));
         Assert.True(Shown("Transport/GlassFragments/Fragment0"));
 

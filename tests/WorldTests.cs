@@ -22,9 +22,11 @@ public class WorldTests : Play
         Assert.True(Shown("Barrel"));
         Run("wait 0.2");
         Assert.False(Shown("Barrel"));
-        Assert.True(Shown("BarrelFragments/Fragment0"));
+        Assert.True(Find<Rigidbody>("Fragment0"));
         Run("wait 14");
-        Assert.False(Shown("BarrelFragments/Fragment0"));
+        Assert.True(Shown("Fragment0"));
+        Run("wait 17");
+        Assert.False(Shown("Fragment0"));
 
         Run("click FPSCanvas/TakeWeapon");
         Assert.False(Shown("FPSCanvas/Weapon/Panel"));

@@ -154,6 +154,7 @@ namespace UnityEngine
         public static string identifier { get; set; } = "";
         public static string productName { get; set; } = "";
         public static string version { get; set; } = "";
+        public static bool isEditor => false;
 
         public static void OpenURL(string url)
         {
