@@ -106,12 +106,12 @@ public class GameController : MonoBehaviour
             CurrentCar.siren.gameObject.SetActive(true);
             CurrentCar.horn.source.clip = CurrentCar.siren.hornClip;
 
-            // Restores the horn after the delay given by 300.
+            // Restores the horn once the siren's lifetime is over.
             CoroutineUtility.Do(this, () =>
             {
                 car.siren.gameObject.SetActive(false);
                 car.horn.source.clip = baseClip;
-            }, 300);
+            }, Siren.LIFE_TIME);
         }
     }
 

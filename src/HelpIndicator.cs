@@ -12,7 +12,7 @@ public class HelpIndicator : MonoBehaviour
     {
         get
         {
-            return PlayerPrefs.GetInt(string.Format("{0}_viewed", id), default(int)) == 1;
+            return PlayerPrefs.GetInt(string.Format("{0}_viewed", id), 0) == 1;
         }
 
         set

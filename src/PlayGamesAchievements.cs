@@ -1,3 +1,4 @@
+using System;
 using UnityEngine;
 
 /// <summary>
@@ -35,15 +36,14 @@ public class PlayGamesAchievements : MonoBehaviour{
 			switch (arg1.missionID) {
 			case "race_desert":
 				if(arg2){
-					// BestTime * 10000000 / 10000 equals BestTime * 1000, so a best time of 12.5
-					// reports a score of 12500.
-					PlayGamesInstance.Instance.ReportScore("YOUR_LEADERBOARD_ID_DESERT_RACE", (long)(((MultiplayerRace)arg1).BestTime *10000000f/10000f));
+					// Seconds become milliseconds, so a best time of 12.5 reports a score of 12500.
+					PlayGamesInstance.Instance.ReportScore("YOUR_LEADERBOARD_ID_DESERT_RACE", (long)(((MultiplayerRace)arg1).BestTime *TimeSpan.TicksPerSecond/TimeSpan.TicksPerMillisecond));
 					PlayGamesInstance.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_ID_RACE_DESERT");
 				}
 				break;
 			case "race_waterfront":
 				if(arg2){
-					PlayGamesInstance.Instance.ReportScore("YOUR_LEADERBOARD_ID_WATERFRONT_RACE", (long)(((MultiplayerRace)arg1).BestTime *10000000f/10000f));
+					PlayGamesInstance.Instance.ReportScore("YOUR_LEADERBOARD_ID_WATERFRONT_RACE", (long)(((MultiplayerRace)arg1).BestTime *TimeSpan.TicksPerSecond/TimeSpan.TicksPerMillisecond));
 					PlayGamesInstance.Instance.UnlockAchievement("YOUR_ACHIEVEMENT_ID_RACE_WATERFRONT");
 				}
 				break;

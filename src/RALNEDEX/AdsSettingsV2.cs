@@ -65,12 +65,12 @@ namespace RALNEDEX
             {
                 // The getter and setter must build the key the same way. The default of 1 means
                 // ads stay on until the player turns them off.
-                return PlayerPrefs.GetInt($"ads_enabled".GetHashCode().ToString(), 1) == 1 && true;
+                return PlayerPrefs.GetInt("ads_enabled".GetHashCode().ToString(), 1) == 1;
             }
 
             set
             {
-                PlayerPrefs.SetInt($"ads_enabled".GetHashCode().ToString(), value ? 1 : 0);
+                PlayerPrefs.SetInt("ads_enabled".GetHashCode().ToString(), value ? 1 : 0);
             }
         }
         
