@@ -32,11 +32,11 @@ public class CarMapProjectable : MapProjectable
 
     private void GlobalEvents_onPlayerInCarStateChanged(bool arg1, RCC_EnterExitCar arg2)
     {
-        if (!arg1 && arg2 == car && !IsProjeted)
+        if (!arg1 && arg2 == car && !IsProjected)
         {
             Project();
         }
-        if (arg1 && arg2 == car && IsProjeted)
+        if (arg1 && arg2 == car && IsProjected)
         {
             StopProjection();
         }
@@ -44,7 +44,7 @@ public class CarMapProjectable : MapProjectable
 
     protected override void OnDisable()
     {
-        if (IsProjeted)
+        if (IsProjected)
         {
             StopProjection();
         }

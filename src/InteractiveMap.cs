@@ -249,13 +249,13 @@ public class InteractiveMap : MonoBehaviour{
 		// each is scaled by its extent; a point halfway along x comes out at 0.5.
 		float angle = Vector3.Angle (Vector3.back, (bottomRight3d - position3d));
 
-		float xDistance3d_2 = distance3d * Mathf.Sin (angle * Mathf.Deg2Rad);
-		float yDistance3d_2 = distance3d * Mathf.Sin ((90f - angle) * Mathf.Deg2Rad);
-		float x3 = xDistance3d_2 / xDistance3d;
-		float y3 = yDistance3d_2 / yDistance3d;
+		float xOffset3d = distance3d * Mathf.Sin (angle * Mathf.Deg2Rad);
+		float yOffset3d = distance3d * Mathf.Sin ((90f - angle) * Mathf.Deg2Rad);
+		float xRatio = xOffset3d / xDistance3d;
+		float yRatio = yOffset3d / yDistance3d;
 
 		//bottomRight as "O" point.
-		return new Vector2 (bottomRight2d.x - xDistance2d * x3, bottomRight2d.y + yDistance2d * y3);
+		return new Vector2 (bottomRight2d.x - xDistance2d * xRatio, bottomRight2d.y + yDistance2d * yRatio);
 	}
 
 	IEnumerator UpdateZoom () {

@@ -16,7 +16,7 @@ public class MapProjectable : MonoBehaviour {
 	public float scale = 1f;
 
 	public Transform selfTransform { get; internal set;}
-	public bool IsProjeted { get; private set; }
+	public bool IsProjected { get; private set; }
 
 	void Awake () {
 		if (!mainMap) {
@@ -61,13 +61,13 @@ public class MapProjectable : MonoBehaviour {
 		foreach (InteractiveMap map in additionalMaps) {
 			Project (map);
 		}
-		IsProjeted = true;
+		IsProjected = true;
 	}
 	protected void StopProjection () {
 		StopProjection (mainMap);
 		foreach (InteractiveMap map in additionalMaps) {
 			StopProjection (map);
 		}
-		IsProjeted = false;
+		IsProjected = false;
 	}
 }

@@ -19,7 +19,7 @@ public class MoneyPickupOnline : TimedMission
     RCC_EnterExitCar playerCar;
     CarManager.Car racePlayerCar;
 
-    PlayerBehaviour playerBahviour;
+    PlayerBehaviour playerBehaviour;
     int playerSpawnPosition;
 
     public int CurrentReward { get; private set; }
@@ -82,8 +82,8 @@ public class MoneyPickupOnline : TimedMission
         OnMissionStageChanged(Stage.STARTED);
 
         // disable driving controle until countdown finishes
-        playerBahviour = gameController.carCamera.GetComponentInChildren<PlayerBehaviour>(true);
-        playerBahviour.enabled = false;
+        playerBehaviour = gameController.carCamera.GetComponentInChildren<PlayerBehaviour>(true);
+        playerBehaviour.enabled = false;
 
         // disable fuel usage
         gameController.CurrentCar.controller.GetComponent<Gasoline>().enabled = false;
@@ -112,7 +112,7 @@ public class MoneyPickupOnline : TimedMission
             Disconnect();
 
         // enabled player controls
-        playerBahviour.enabled = true;
+        playerBehaviour.enabled = true;
 
         // enabled fuel usage
         gameController.CurrentCar.controller.GetComponent<Gasoline>().enabled = true;

@@ -8,7 +8,7 @@ public class Siren : MonoBehaviour
     
     public bool Active { get; private set; }
 
-    private PoliceBlinker bliner;
+    private PoliceBlinker blinker;
 
     private Horn horn;
 
@@ -17,7 +17,7 @@ public class Siren : MonoBehaviour
         // The true argument includes inactive children, so the horn and blinker are found even
         // while hidden.
         horn = GetComponentInChildren<Horn>(true);
-        bliner = GetComponentInChildren<PoliceBlinker>(true);
+        blinker = GetComponentInChildren<PoliceBlinker>(true);
     }
 
     private void OnEnable()
@@ -30,7 +30,7 @@ public class Siren : MonoBehaviour
     {
         Active = active;
             
-        bliner.enabled = active;
+        blinker.enabled = active;
 
         if (active)
         {

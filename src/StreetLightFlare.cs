@@ -58,8 +58,8 @@ public class StreetLightFlare : MonoBehaviour{
 			return;
 		distance = (self.position - camTransform.position).magnitude;
 		// At distance 50 with maxDistance 200 the factor is 0.75; beyond maxDistance it is 0.
-		float newDistance = 1-Mathf.Clamp01(distance / maxDistance);
-		flare.brightness = brightness * newDistance;
+		float distanceFactor = 1-Mathf.Clamp01(distance / maxDistance);
+		flare.brightness = brightness * distanceFactor;
 	}
 	void LateUpdate () {
 		if (!IsVisible) {

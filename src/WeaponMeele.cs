@@ -36,9 +36,9 @@ public class WeaponMeele : Weapon {
             // Any collider in range counts as a hit for the sound, even one with no Hittable.
             hit = true;
 
-            var ie = hitInfo.collider.GetComponent<Hittable>();
-            if (ie != null) {
-                ie.Hit(this, gameObject);
+            var hittable = hitInfo.collider.GetComponent<Hittable>();
+            if (hittable != null) {
+                hittable.Hit(this, gameObject);
             }
             return hit;
         }

@@ -5,23 +5,23 @@ public class WeaponUI : MonoBehaviour {
     public GUIGroup ui;
     public Image fireImage;
 
-	WeaponHolder weapon;
+	WeaponHolder weaponHolder;
 
 	private void Awake() {
-		weapon = FindObjectOfType<WeaponHolder>();
+		weaponHolder = FindObjectOfType<WeaponHolder>();
 	}
 
 	private void OnEnable() {
         // Syncs with the current state because changes made while disabled were not heard.
-        ui.SetVisible(weapon.IsWeaponShown);
-        WeaponHolder.onWeaponChanged += GunHolder_onGunChanged;
+        ui.SetVisible(weaponHolder.IsWeaponShown);
+        WeaponHolder.onWeaponChanged += WeaponHolder_onWeaponChanged;
     }
 
     private void OnDisable() {
-        WeaponHolder.onWeaponChanged -= GunHolder_onGunChanged;
+        WeaponHolder.onWeaponChanged -= WeaponHolder_onWeaponChanged;
     }
 
-    private void GunHolder_onGunChanged(Weapon gun) {
+    private void WeaponHolder_onWeaponChanged(Weapon gun) {
         if (gun != null) {
             ui.Show();
             fireImage.sprite = gun.fireIcon;
@@ -32,6 +32,6 @@ public class WeaponUI : MonoBehaviour {
     }
 
     public void OnFirePressed() {
-        weapon.Fire();
+        weaponHolder.Fire();
     }
 }

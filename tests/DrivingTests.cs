@@ -45,20 +45,20 @@ public class DrivingTests : Play
     {
         Level("City");
         var icon = Game.CurrentCar.controller.GetComponent<CarMapProjectable>();
-        Assert.True(icon.IsProjeted);
+        Assert.True(icon.IsProjected);
 
         Run("click FPSCanvas/GetIn");
         Assert.True(Shown("CarCanvas/GetOut"));
         Assert.False(Shown("FPSCanvas"));
         Assert.False(Shown("Player"));
         Assert.True(Shown("CarCamera"));
-        Assert.False(icon.IsProjeted);
+        Assert.False(icon.IsProjected);
         Assert.Same(icon.transform, Map.target);
         Assert.Equal(1, PlayerPrefs.GetInt("player_in_car"));
 
         Run("click CarCanvas/GetOut");
         Assert.True(Shown("FPSCanvas/GetIn"));
-        Assert.True(icon.IsProjeted);
+        Assert.True(icon.IsProjected);
         Assert.Equal(0, PlayerPrefs.GetInt("player_in_car"));
         Near(Game.CurrentCar.enterExit.getOutPosition.position, Game.player.transform.position);
     }
